@@ -12,6 +12,7 @@ public class GamePlay : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		ScreenManager.CurrentScreen = GameScreen.Hud;
+		ScreenManager.GamePlay();
 
         AdsIntegration.Instance.HideBanner();
         AdsIntegration.Instance.LoadInterstitial();

@@ -14,4 +14,7 @@ public class GameScreen {
 	public static string GameOver = "GameOverPanel";
 	public static string Completed = "GameCompletedPanel";
 	public static string CommingSoon = "CommingSoonPanel";
+	public static string Setting = "SettingPanel";
+	public static string Help = "HelpPanel";
+	public static string About = "AboutPanel";
 }

@@ -171,10 +171,10 @@ public class ScreenManager : MonoBehaviour {
 	}	
 
 	/// <summary>
-	/// index must be valid for screenList, or this throws.
+	/// name must be a screen in screenList, or this throws.
 	/// </summary>
-	public static GameObject SetActive(int index){
-		ScreenInfo si = Instance.screenList [index];
+	public static GameObject SetActive(string name){
+		ScreenInfo si = Instance.GetScreen (name);
 		HideAllChildren (si.parentName, si.parentExceptions);
 		GameObject go = GetChild (si.parentName, si.name);
 		go.SetActive (true);

@@ -117,7 +117,7 @@ public class Transition : MonoBehaviour {
             ScreenManager.SetActive(GameScreen.Mode).GetComponent<Mode>().Reload();
         }
         if(control == "ExitButton") {
-            ScreenManager.SetActive(GameScreen.Menu).GetComponent<Reloader>().Reload();
+            ScreenManager.SetActive(GameScreen.MainMenu).GetComponent<Reloader>().Reload();
         }
         if(control == "SettingButton") {
             ScreenManager.SetActive(GameScreen.Setting).GetComponent<Reloader>().Reload();
