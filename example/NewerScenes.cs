@@ -75,6 +75,8 @@ public static class NewerScenes
 
     public static void Game()
     {
+        // First, so that its Start sets the enemy count before GameGUI's Start shows it.
+        GameManager manager = Obj("GameManager").AddComponent<GameManager>();
         GameObject canvas = Obj("Canvas");
         GameObject guiObject = Obj("GameGUI");
         guiObject.AddComponent<AudioSource>();
@@ -141,7 +143,6 @@ public static class NewerScenes
         Transition transition = Obj("Transition").AddComponent<Transition>();
         transition.gameObject.AddComponent<AudioSource>();
 
-        GameManager manager = Obj("GameManager").AddComponent<GameManager>();
         manager.player = playerObject.transform;
         manager.levels = new GameObject[8];
         manager.playerposition = new Transform[8];

@@ -1,0 +1,40 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Drives the example host as a user does, and reads what the player would see.</summary>
+public static class Driver
+{
+    public static void Start(string scene)
+    {
+        PlayerPrefs.DeleteAll();
+        Variable.Reset();
+        Variable.StoryMode = true; Variable.SlowMotion = true; Variable.AutoAim = true;
+        ScreenManager.Instance = null; ScreenManager.Started = false; ScreenManager.Finished = false;
+        Transition.ButtonPressed = false;
+        HeadBullet.isbulleteffect = false;
+        Host.Start(scene);
+    }
+
+    public static void Run(string commands)
+    {
+        foreach (string line in commands.Split(';')) Host.Execute(line);
+    }
+
+    /// <summary>From the splash, through the menu, into the newer flow's level (1-based).</summary>
+    public static void StartLevel(int level, int storyLevels = 7)
+    {
+        Start("0");
+        PlayerPrefs.SetInt("StoryLevels", storyLevels);
+        Run("wait 4.1; click PlayButton; click StoryButton; click Level" + level + "; wait 9");
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    public static bool Shown(string name) { return GameObject.Find(name) != null; }
+    public static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+    public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+    public static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
+    public static EnemyAI[] Enemies() { return All<EnemyAI>().OrderBy(e => e.transform.position.z).ToArray(); }
+}
