@@ -84,7 +84,8 @@ public static class Host
 
     static void Show(Transform t, int depth, StringBuilder sb)
     {
-        if (!t.gameObject.activeSelf) return;
+        // Markers such as waypoints (a leaf with nothing but its transform) are left out.
+        if (!t.gameObject.activeSelf || (t.childCount == 0 && t.GetComponent<Behaviour>() == null && t.GetComponent<Collider>() == null)) return;
         sb.Append(new string(' ', depth * 2)).Append(t.name);
         Text text = t.GetComponent<Text>();
         if (text != null) sb.Append(" \"").Append(text.text).Append('"');

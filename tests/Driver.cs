@@ -38,3 +38,25 @@ public static class Driver
     public static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
     public static EnemyAI[] Enemies() { return All<EnemyAI>().OrderBy(e => e.transform.position.z).ToArray(); }
 }
+
+/// <summary>The classic flow: scene "MainMenu" through the splash, and into "GamePlay".</summary>
+public static class Classic
+{
+    public static void Menu()
+    {
+        Driver.Start("MainMenu");
+        Driver.Run("wait 3.1");
+    }
+
+    /// <summary>Plays a story city from the menu (its unlock key set first), or endless for 0.</summary>
+    public static void Game(int city = 1)
+    {
+        Menu();
+        if (city > 1) PlayerPrefs.SetInt("City" + city + "Unlocked", 1);
+        if (city == 0) PlayerPrefs.SetInt("EndlessModeUnlocked", 1);
+        Driver.Run("click PlayButton; wait 0.5; click " + (city == 0 ? "EndlessModeButton" : "StoryModeButton; wait 0.5; click City" + city) + "; wait 9");
+        Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    public static Enemy[] Enemies() { return Driver.All<Enemy>().OrderBy(e => Vector3.Distance(e.transform.position, Player.Instance.transform.position)).ToArray(); }
+}
