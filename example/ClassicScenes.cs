@@ -131,7 +131,9 @@ public static class ClassicScenes
         radar.blip = Prefab("Blip");
         radar.blip.AddComponent<Image>();
         Obj("ViewPoint", playerObject, 0, 1.5f, 0);
-        Obj("Head", playerObject, 0, 1.5f, 0).AddComponent<Head>();
+        GameObject playerHead = Obj("Head", playerObject, 0, 1.5f, 0);
+        playerHead.AddComponent<Head>();
+        Sphere(playerHead, 0.7f);
         GameObject detector = Obj("Detector", playerObject);
         detector.layer = 2;
         Sphere(detector, 6f, true);
@@ -175,7 +177,7 @@ public static class ClassicScenes
             Barricade barricade = Obj("Barricade" + (b + 1), null, 0, 0, 28 + 20 * b).AddComponent<Barricade>();
             barricade.enemies = new GameObject[4];
             for (int e = 0; e < 4; e++)
-                barricade.enemies[e] = Enemy(barricade, -0.6f + 0.4f * e, 28 + 20 * b, spark, bullet, ragdoll);
+                barricade.enemies[e] = Enemy(barricade, -0.3f + 0.2f * e, 28 + 20 * b, spark, bullet, ragdoll);
             loop.barricades[b] = barricade;
         }
 

@@ -38,7 +38,7 @@ namespace UnityEngine
         /// <summary>Drops every object and timer and resets time, for a fresh run in one process.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects.ToList()) Destroy(g, 0f);
             objects.Clear(); invokes.Clear(); coroutines.Clear(); pendingDestroys.Clear(); contacts.Clear();
             exceptions.Clear();
             quit = false; activeScene = -1; pendingScene = -1; pendingAsync = null;
@@ -70,7 +70,7 @@ namespace UnityEngine
         public static void LoadNow(int index)
         {
             foreach (GameObject g in objects.ToList())
-                if (!g.transform.root.gameObject.kept) { g.destroyed = true; objects.Remove(g); }
+                if (!g.transform.root.gameObject.kept) Destroy(g, 0f);
             coroutines.RemoveAll(c => c.owner.destroyed || c.owner.gameObject.destroyed);
             invokes.RemoveAll(i => i.target.gameObject.destroyed);
             activeScene = index;

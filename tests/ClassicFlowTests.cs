@@ -163,4 +163,251 @@ public class ClassicFlowTests
         Assert.Equal(1.0f, enemy.fireRate, 3);
         Assert.InRange(Variable.Loop, 1, 4);
     }
+
+    [Fact]
+    public void C7_EnemyPatrolsThenNearThePlayerAlertsAndFiresBulletsThatSlowTimeAndHurt()
+    {
+        Classic.Game(1);
+        Enemy enemy = Classic.Enemies()[0];
+        Vector3 start = enemy.transform.position;
+        Run("wait 1");
+        Assert.NotEqual(start.z, enemy.transform.position.z);
+        Assert.False(enemy.IsAlert);
+        Run("click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1");
+        bool bullets = false, slowed = false;
+        for (int frame = 0; frame < 1200 && Player.Instance.health == 1f; frame++)
+        {
+            Engine.Step();
+            bullets |= All<EnemyBullet>().Length > 0;
+            slowed |= Time.timeScale < 1f;
+        }
+        Assert.True(enemy.IsAlert);
+        Assert.True(bullets && slowed);
+        Assert.Equal(0.95f, Player.Instance.health, 3);
+    }
+
+    [Fact]
+    public void C7_HitAlerts_DeathScoresCountsAndFreesTheLock()
+    {
+        Classic.Game(1);
+        Enemy[] enemies = Classic.Enemies();
+        enemies[0].Die(false, true);
+        Assert.True(enemies[0].gameObject.activeSelf && enemies[0].IsAlert);
+        enemies[0].Die(false, true);
+        Assert.False(enemies[0].gameObject.activeSelf);
+        Assert.Equal(1, Variable.Killed);
+        Assert.Equal(5, Variable.StoryModeScore);
+        Assert.True(Shown("Ragdoll(Clone)"));
+        enemies[1].Die(true, false);
+        Assert.Equal(15, Variable.StoryModeScore);
+
+        Run("click FireButton; wait 0.1; click FireButton; wait 0.1");
+        Assert.Equal(PlayerMode.FirstPersonController, Player.Instance.mode);
+        Classic.Enemies()[0].Die(true, false);
+        Assert.Equal(PlayerMode.ThirdPersonController, Player.Instance.mode);
+        Assert.False(Player.Instance.CanFire);
+    }
+
+    [Fact]
+    public void C8_UpAndDownWalkBetweenCoverPointsAndCountNewOnes()
+    {
+        Classic.Game(1);
+        Run("click UpButton; wait 0.1; click UpButton; wait 0.1; click DownButton; wait 0.1; click UpButton; wait 4");
+        Assert.Equal(2, Player.Instance.positionIndex);
+        Assert.Equal(2, PlayerPrefs.GetInt("BarricadesCrossed"));
+        Assert.Equal(10f, Player.Instance.transform.position.z, 3);
+        Run("click DownButton; wait 0.1; click DownButton; wait 0.1; click DownButton; wait 0.1");
+        Assert.Equal(0, Player.Instance.positionIndex);
+    }
+
+    [Fact]
+    public void C8_FireCrouchesThenLocksTheNearestEnemyAndShootsItDown()
+    {
+        Classic.Game(1);
+        Enemy nearest = Classic.Enemies()[0];
+        Run("click FireButton; wait 0.1");
+        Assert.True(Player.Instance.GetComponent<Animation>().IsPlaying("Crouch"));
+        Assert.True(Player.Instance.CanFire);
+        Run("click FireButton; wait 0.1");
+        Assert.True(Shown("FPSCamera"));
+        Assert.False(Shown("TPSCamera") || Shown("Joystick") || Shown("Crosshair"));
+        Run("wait 2");
+        Assert.False(nearest.gameObject.activeSelf);
+        Assert.Equal("1", Text("KilledText"));
+        Assert.True(Shown("TPSCamera") && Shown("Joystick"));
+    }
+
+    [Fact]
+    public void C8_HeadLockShotKillsAtOnceAndHoldsEnemyFire()
+    {
+        Classic.Game(1);
+        Run("click UpButtonFPS; wait 0.1; click FireButton; wait 0.1; click FireButton; wait 0.1");
+        Assert.True(Player.Instance.headLocked);
+        Assert.Equal(1, Variable.Killed);
+        Assert.Equal(10, Variable.StoryModeScore);
+        Assert.True(Player.Instance.headshotExecuted);
+        Run("wait 0.6");
+        Assert.False(Player.Instance.headshotExecuted);
+    }
+
+    [Fact]
+    public void C8_ZoomFirstPersonFireSpendsAmmoAndReloads_NextGunAndBack()
+    {
+        Classic.Game(1);
+        Run("click ZoomButton; wait 0.1");
+        Assert.Equal(PlayerMode.FirstPersonController, Player.Instance.mode);
+        Assert.True(Shown("Scope"));
+        Run("wait 0.5; click FireButton; wait 0.1");
+        Assert.Equal("4", Text("GunAmmoText"));
+        for (int i = 0; i < 30 && Player.Instance.GetCurrentGun().ammo > 0; i++) Run("wait 0.4; click FireButton; wait 0.1");
+        Assert.Equal("0", Text("GunAmmoText"));
+        Run("wait 0.3");
+        Assert.Equal(5, Player.Instance.GetCurrentGun().ammo);
+        Assert.True(Player.Instance.GetCurrentGun().GetComponent<Animation>().IsPlaying("Reload"));
+        Run("click NextGunButton; wait 0.2");
+        Assert.Equal("Rifle", Text("GunNameText"));
+        Run("click ZoomButton; wait 0.1");
+        Assert.Equal(PlayerMode.ThirdPersonController, Player.Instance.mode);
+        Assert.True(Shown("TPSCamera") && Shown("AutofireButton"));
+    }
+
+    [Fact]
+    public void C8_C12_HealthRunsOutIntoFailedThenTheInterstitialThenGameOver()
+    {
+        Classic.Game(1);
+        Player.Instance.DecreaseHealth(0.6f);
+        Assert.False(Shown("FailedMessage"));
+        Player.Instance.DecreaseHealth(0.6f);
+        Assert.Equal(1, PlayerPrefs.GetInt("Dead"));
+        Run("wait 0.5");
+        Assert.InRange(Find<Text>("FailedMessage").color.a, 0.01f, 0.9f);
+        string log = Log("wait 1.5");
+        Assert.Contains("Interstitial classic-interstitial-unit shown", log);
+        Assert.Equal("Failed", Variable.GameOverStatus);
+        Assert.True(Shown("GameOverPanel"));
+        Assert.False(PlayerPrefs.HasKey("ResultCode"));
+    }
+
+    [Fact]
+    public void C8_C12_AWaveEndsOnlyWithTheLastEnemy_ThenTheNextRoundStarts()
+    {
+        Classic.Game(0);
+        AdsIntegration.Instance.ShowInterstitial();
+        Enemy[] enemies = Classic.Enemies();
+        foreach (Enemy enemy in enemies.Skip(1)) enemy.Die(true, false);
+        Assert.False(Shown("WaveCompletedMessage"));
+        enemies[0].Die(true, false);
+        Assert.True(Shown("WaveCompletedMessage"));
+        Run("wait 2");
+        Assert.Equal(2, Variable.Loop);
+        Assert.Equal(16, Classic.Enemies().Length);
+        Assert.True(Shown("HudPanel"));
+    }
+
+    [Fact]
+    public void C9_HudShowsKillsGunAndAmmo_AnalyticsEveryFiveSeconds_CompletedRegionUnlocks()
+    {
+        Classic.Game(4);
+        Assert.Equal(new[] { "0", "Sniper", "5" }, new[] { Text("KilledText"), Text("GunNameText"), Text("GunAmmoText") });
+        string log = Log("wait 5.2");
+        Assert.Contains("Analytics event: Story Mode / Region 4 | Baricade 0 | Killed 0 | Death No", log);
+        foreach (Enemy enemy in Classic.Enemies()) enemy.Die(true, false);
+        Run("wait 2");
+        Assert.True(Shown("GameCompletedPanel"));
+        Assert.Equal(32, Variable.Killed);
+        Assert.Equal(new[] { 1, 1, 320 }, new[] { PlayerPrefs.GetInt("City5Unlocked"), PlayerPrefs.GetInt("EndlessModeUnlocked"), PlayerPrefs.GetInt("StoryModeScore") });
+        Assert.False(Player.Instance.GetComponent<RadarSystem>().enabled);
+        Run("wait 1");
+        Assert.Equal(320, PlayerPrefs.GetInt("StoryModeScore"));
+    }
+
+    [Fact]
+    public void C10_C15_PauseSoundsItsButtonsThenStopsTime_ResumeAndRestart()
+    {
+        Classic.Game(2);
+        Run("click PauseButton; wait 0.5");
+        Assert.True(Shown("PausedPanel"));
+        Assert.False(ScreenManager.Started);
+        Assert.False(Player.Instance.GetComponent<RadarSystem>().enabled);
+        Assert.False(Find<AudioSource>("ResumeButton").isPlaying);
+        Run("wait 0.3");
+        Assert.True(Find<AudioSource>("ResumeButton").isPlaying);
+        Assert.Equal(0f, Time.timeScale);
+        Run("click ResumeButton; wait 0.5");
+        Assert.True(Shown("HudPanel") && ScreenManager.Started);
+        Assert.True(Player.Instance.GetComponent<RadarSystem>().enabled);
+        Assert.Equal(1f, Time.timeScale);
+
+        Classic.Enemies()[0].Die(true, false);
+        Run("click PauseButton; wait 1; click RestartButton; wait 0.5");
+        Assert.True(Shown("LoadingPanel"));
+        Assert.Equal(10, PlayerPrefs.GetInt("StoryModeScore"));
+        Run("wait 8");
+        Assert.Equal(16, Classic.Enemies().Length);
+        Assert.Equal(2, Variable.LastLoop);
+    }
+
+    [Fact]
+    public void C10_MenuFromPauseRetryMenuAndNext()
+    {
+        Classic.Game(1);
+        Run("click PauseButton; wait 1; click MenuFromPauseButton; wait 8");
+        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+        Assert.True(Shown("MainMenuPanel"));
+
+        Classic.Game(1);
+        Player.Instance.DecreaseHealth(1f);
+        Run("wait 2; click RetryButton; wait 8");
+        Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1f, Player.Instance.health);
+        Player.Instance.DecreaseHealth(1f);
+        Run("wait 2; click MenuButton; wait 8");
+        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+
+        Classic.Game(4);
+        foreach (Enemy enemy in Classic.Enemies()) enemy.Die(true, false);
+        Run("wait 2; click NextButton; wait 0.5");
+        Assert.True(Shown("CommingSoonPanel"));
+        Run("click MenuButton; wait 8");
+        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void C11_DetectorAlertsAnEnemyThatComesIntoIt()
+    {
+        Classic.Game(1);
+        Enemy enemy = Classic.Enemies()[0];
+        enemy.transform.position = Player.Instance.transform.position + new Vector3(0, 0, 5);
+        Run("wait 0.05");
+        Assert.True(enemy.IsAlert);
+        Assert.Contains(enemy.gameObject, Find<Detector>("Detector").nearbyEnemies);
+    }
+
+    [Fact]
+    public void C13_DeveloperKeys()
+    {
+        Classic.Game(1);
+        Run("key J");
+        Assert.Equal(new[] { 150, 2 }, new[] { Variable.Killed, Variable.Loop });
+        Run("key I");
+        Assert.Equal(32, Player.Instance.positionIndex);
+        Run("key Insert");
+        Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "EndlessModeUnlocked", "City2Unlocked", "City3Unlocked", "City4Unlocked" }.Select(k => PlayerPrefs.GetInt(k)));
+        Run("key Delete");
+        Assert.False(PlayerPrefs.HasKey("City2Unlocked"));
+        Run("key O");
+        Assert.True(File.Exists("D:\\MyScreenshots\\1.png"));
+        File.Delete("D:\\MyScreenshots\\1.png");
+    }
+
+    [Fact]
+    public void C14_ThirdPersonCameraFollows_JoystickTurnsTheFirstPersonView()
+    {
+        Classic.Game(1);
+        Run("click UpButton; wait 3");
+        Transform camera = GameObject.Find("TPSCamera").transform;
+        Assert.Equal(Player.Instance.transform.position.z - 6f, camera.position.z, 1);
+        Run("click ZoomButton; wait 0.1; axis Horizontal 1; wait 0.5; axis Horizontal 0");
+        Assert.InRange(GameObject.Find("FPSCamera").transform.eulerAngles.y, 20f, 40f);
+    }
 }

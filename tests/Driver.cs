@@ -11,7 +11,7 @@ public static class Driver
     {
         PlayerPrefs.DeleteAll();
         Variable.Reset();
-        Variable.StoryMode = true; Variable.SlowMotion = true; Variable.AutoAim = true;
+        Variable.StoryMode = true; Variable.SlowMotion = true; Variable.AutoAim = true; Variable.Sensitivity = 2f;
         ScreenManager.Instance = null; ScreenManager.Started = false; ScreenManager.Finished = false;
         Transition.ButtonPressed = false;
         HeadBullet.isbulleteffect = false;
