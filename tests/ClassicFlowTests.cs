@@ -10,16 +10,6 @@ using static Driver;
 /// <summary>C1–C15: the classic flow, scenes "MainMenu" and "GamePlay".</summary>
 public class ClassicFlowTests
 {
-    static string Log(string commands)
-    {
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try { Run(commands); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     [Fact]
     public void C1_SplashThenTheCurrentScreen()
     {

@@ -32,6 +32,19 @@ public static class Driver
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 
+    /// <summary>What the game printed while the commands ran.</summary>
+    public static string Log(string commands) { return Log(() => Run(commands)); }
+
+    public static string Log(System.Action act)
+    {
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try { act(); }
+        finally { System.Console.SetOut(console); }
+        return log.ToString();
+    }
+
     public static bool Shown(string name) { return GameObject.Find(name) != null; }
     public static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }

@@ -69,13 +69,9 @@ public class NewerFlowTests
         Run("click LargeImage");
         Assert.False(Shown("LargeImage"));
 
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        try { Run("key Escape; click MoreButton; click RateButton; click ExitButton; click YesButton"); }
-        finally { System.Console.SetOut(console); }
-        Assert.Contains("Open URL: market://search?q=pub:shooter", log.ToString());
-        Assert.Contains("Open URL: market://details?id=shooter", log.ToString());
+        string log = Log("key Escape; click MoreButton; click RateButton; click ExitButton; click YesButton");
+        Assert.Contains("Open URL: market://search?q=pub:shooter", log);
+        Assert.Contains("Open URL: market://details?id=shooter", log);
         Assert.True(Engine.quit);
     }
 

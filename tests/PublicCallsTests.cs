@@ -85,17 +85,13 @@ public class PublicCallsTests
         GameObject wall = new GameObject("Wall");
         wall.transform.position = new Vector3(0, 0, 50);
         wall.AddComponent<SphereCollider>().radius = 2f;
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = Driver.Log(() =>
         {
             Engine.Step();
             wall.transform.position = new Vector3(0, 0, 150);
             Engine.Step();
-        }
-        finally { Console.SetOut(console); }
-        Assert.Equal("Wall" + Environment.NewLine, log.ToString());
+        });
+        Assert.Equal("Wall" + Environment.NewLine, log);
     }
 
     [Fact]
