@@ -202,7 +202,6 @@ namespace UnityEngine
         /// <summary>Moves in the transform's own space, as the engine's default does.</summary>
         public void Translate(Vector3 translation) { position = position + rotation * translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z) { localRotation = localRot * Quaternion.Euler(x, y, z); }
     }
 
     public sealed class Coroutine
