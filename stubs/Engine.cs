@@ -209,7 +209,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(GameObject go)
+        internal static void StopInactiveCoroutines()
         {
             foreach (Coroutine c in coroutines.Where(c => !c.owner.gameObject.activeInHierarchy).ToList()) { c.done = true; coroutines.Remove(c); }
         }

@@ -74,7 +74,7 @@ namespace UnityEngine
             if (active == value) return;
             active = value;
             if (value) Engine.AwakeTree(this);
-            else Engine.StopCoroutines(this);
+            else Engine.StopInactiveCoroutines();
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
