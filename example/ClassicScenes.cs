@@ -58,27 +58,29 @@ public static class ClassicScenes
         storyMode.City2 = cities[2]; storyMode.City3 = cities[3]; storyMode.City4 = cities[4]; storyMode.City5 = cities[5];
         Message(story, "Message", "This city is locked");
 
+        // The settings' scripts sit on the canvas, which is always active, so that they load the
+        // saved settings when the scene loads; their widgets are on the Setting panel.
         GameObject setting = Panel(canvas, GameScreen.Setting, false, "BackButton");
         Slider volume = Widget<Slider>(setting, "VolumeSlider");
         volume.value = 0.8f;
-        VolumeSlider volumeSlider = volume.gameObject.AddComponent<VolumeSlider>();
+        VolumeSlider volumeSlider = canvas.AddComponent<VolumeSlider>();
         volumeSlider.slider = volume;
         volumeSlider.value = Text(volume.gameObject, "VolumeValue", "80 %");
         volume.onValueChanged.AddListener(v => volumeSlider.OnValueChanged());
         Slider sensitivity = Widget<Slider>(setting, "SensitivitySlider");
         sensitivity.minValue = 0.5f; sensitivity.maxValue = 5f; sensitivity.value = 2f;
-        SensitivitySlider sensitivitySlider = sensitivity.gameObject.AddComponent<SensitivitySlider>();
+        SensitivitySlider sensitivitySlider = canvas.AddComponent<SensitivitySlider>();
         sensitivitySlider.slider = sensitivity;
         sensitivitySlider.value = Text(sensitivity.gameObject, "SensitivityValue", "2.0");
         sensitivity.onValueChanged.AddListener(v => sensitivitySlider.OnValueChanged());
         Toggle autoAim = Widget<Toggle>(setting, "AutoAim");
         autoAim.isOn = true;
-        AutoAim autoAimScript = autoAim.gameObject.AddComponent<AutoAim>();
+        AutoAim autoAimScript = canvas.AddComponent<AutoAim>();
         autoAimScript.toggle = autoAim;
         autoAim.onValueChanged.AddListener(v => autoAimScript.OnValueChanged());
         Toggle slowMotion = Widget<Toggle>(setting, "SlowMotion");
         slowMotion.isOn = true;
-        SlowMotion slowMotionScript = slowMotion.gameObject.AddComponent<SlowMotion>();
+        SlowMotion slowMotionScript = canvas.AddComponent<SlowMotion>();
         slowMotionScript.toggle = slowMotion;
         slowMotion.onValueChanged.AddListener(v => slowMotionScript.OnValueChanged());
 
@@ -98,7 +100,9 @@ public static class ClassicScenes
         gamePlay.GunNameText = Text(hud, "GunNameText");
         gamePlay.GunAmmoText = Text(hud, "GunAmmoText");
         GameObject joystick = Image(hud, "Joystick").gameObject;
-        GameObject autofire = Button(hud, "AutofireButton", transition.autofiredown).gameObject;
+        GameObject autofire = Button(hud, "AutofireButton").gameObject;
+        Pointer(autofire, transition.autofiredown, transition.autofiredownup);
+        Pointer(hud.transform.FindChild("FireButton").gameObject, transition.OnPointerDown, transition.OnPointerUp);
         GameObject crosshair = Image(hud, "Crosshair").gameObject;
         GameObject radarPanel = Obj("Radar", hud);
 
@@ -136,7 +140,7 @@ public static class ClassicScenes
         Sphere(playerHead, 0.7f);
         GameObject detector = Obj("Detector", playerObject);
         detector.layer = 2;
-        Sphere(detector, 6f, true);
+        Sphere(detector, 9f, true);
         detector.AddComponent<Detector>();
         GameObject path = Obj("Path");
         player.positions = new Transform[33];

@@ -33,12 +33,18 @@ public static class Host
             case "": break;
             case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "click": Click(arg); break;
+            case "press": Widget<PointerTrigger>(arg).down(); break;
+            case "release": Widget<PointerTrigger>(arg).up(); break;
+            case "move":
+                float[] v = arg.Split(' ').Skip(1).Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+                Widget<Transform>(First(arg)).position = new Vector3(v[0], v[1], v[2]);
+                break;
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Engine.Step(); break;
             case "axis": CnInputManager.SetAxis(First(arg), Number(arg)); break;
             case "slide": Widget<Slider>(First(arg)).value = Number(arg); break;
             case "toggle": Toggle toggle = Widget<Toggle>(arg); toggle.isOn = !toggle.isOn; break;
             case "show": Console.Write(Show()); break;
-            default: Console.WriteLine("Commands: wait S, click NAME, key NAME, axis NAME VALUE, slide NAME VALUE, toggle NAME, show"); break;
+            default: Console.WriteLine("Commands: wait S, click NAME, press NAME, release NAME, key NAME, axis NAME VALUE, move NAME X Y Z, slide NAME VALUE, toggle NAME, show"); break;
         }
         return !Engine.quit;
     }

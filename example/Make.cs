@@ -27,13 +27,21 @@ public static class Make
         return Obj(name, parent, active: active).AddComponent<Image>();
     }
 
-    public static Button Button(GameObject parent, string name, UnityAction onClick)
+    public static Button Button(GameObject parent, string name, UnityAction onClick = null)
     {
         GameObject go = Obj(name, parent);
         go.AddComponent<Image>();
         Button b = go.AddComponent<Button>();
-        b.onClick.AddListener(onClick);
+        if (onClick != null) b.onClick.AddListener(onClick);
         return b;
+    }
+
+    /// <summary>The engine's event trigger on a button: what its press and release call.</summary>
+    public static void Pointer(GameObject button, UnityAction down, UnityAction up)
+    {
+        PointerTrigger trigger = button.AddComponent<PointerTrigger>();
+        trigger.down = down;
+        trigger.up = up;
     }
 
     public static AudioClip Sound(string name, float length = 0.2f) { return AudioClip.Create(name, length); }
@@ -57,4 +65,10 @@ public static class Make
 
     /// <summary>An object kept out of the scene, for Instantiate to copy.</summary>
     public static GameObject Prefab(string name) { return Engine.Prefab(new GameObject(name)); }
+}
+
+/// <summary>Stands in for the engine's event trigger: the host's press and release call these.</summary>
+public class PointerTrigger : MonoBehaviour
+{
+    public UnityAction down, up;
 }

@@ -162,10 +162,11 @@ public static class NewerScenes
             manager.endlessenemies[e] = Enemy(endless, playerObject.transform, ragdoll, 15 + 8 * e);
             manager.endlessenemies[e].SetActive(false);
         }
+        // Health packs lie behind the player, beyond the far enemy's sight.
         manager.healthpacks = new GameObject[2];
         for (int h = 0; h < 2; h++)
         {
-            GameObject pack = Obj("HealthPack" + (h + 1), x: h == 0 ? -4 : 4, z: 6, active: false);
+            GameObject pack = Obj("HealthPack" + (h + 1), x: h == 0 ? -4 : 4, z: -6, active: false);
             pack.layer = 2;
             Sphere(pack, 0.5f, true);
             pack.AddComponent<HealthPackets>().soldier = soldier;

@@ -38,6 +38,8 @@ public class Player : MonoBehaviour {
 	int currentGun;
 	int crossedIndex;
 	Enemy lockedEnemy;
+	Gun heldGun;
+	int heldAmmo;
 
 	void Awake () {
 		Instance = this;
@@ -59,6 +61,18 @@ public class Player : MonoBehaviour {
 			if (CanFire) {
 				FireFirstPerson ();
 			}
+		}
+	}
+
+	/// <summary>
+	/// A bullet that the held gun spent this frame is a shot, as a tapped one is.
+	/// </summary>
+	void LateUpdate () {
+		if (heldGun) {
+			if (heldGun.ammo < heldAmmo) {
+				Shoot (heldGun);
+			}
+			heldAmmo = heldGun.ammo;
 		}
 	}
 
@@ -167,25 +181,35 @@ public class Player : MonoBehaviour {
 		int ammo = gun.ammo;
 		gun.Fire (Time.timeScale);
 		if (gun.ammo < ammo) {
-			Transform view = Camera.main.transform;
-			RaycastHit hit;
-			if (Physics.Raycast (view.position, view.forward, out hit, gun.range)) {
-				Enemy enemy = hit.transform.root.GetComponent<Enemy> ();
-				if (enemy) {
-					bool head = hit.collider.tag == "Head";
-					headshotExecuted |= head;
-					enemy.Die (head, true);
-				}
+			Shoot (gun);
+		}
+		if (gun == heldGun) {
+			heldAmmo = gun.ammo;
+		}
+	}
+
+	void Shoot(Gun gun) {
+		Transform view = Camera.main.transform;
+		RaycastHit hit;
+		if (Physics.Raycast (view.position, view.forward, out hit, gun.range)) {
+			Enemy enemy = hit.transform.root.GetComponent<Enemy> ();
+			if (enemy) {
+				bool head = hit.collider.tag == "Head";
+				headshotExecuted |= head;
+				enemy.Die (head, true);
 			}
 		}
 	}
 
 	public void OnPointerDown() {
-		GetCurrentGun ().OnPointerDown ();
+		heldGun = GetCurrentGun ();
+		heldAmmo = heldGun.ammo;
+		heldGun.OnPointerDown ();
 	}
 
 	public void OnPointerUp() {
 		GetCurrentGun ().OnPointerUp ();
+		heldGun = null;
 	}
 
 	public void DecreaseHealth(float amount) {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// While enabled, shows each active enemy within range as a blip placed by its offset from the
-/// player.
+/// player; a disabled radar shows none.
 /// </summary>
 public class RadarSystem : MonoBehaviour {
 
@@ -31,6 +31,12 @@ public class RadarSystem : MonoBehaviour {
 		}
 		for (int i = count; i < blips.Count; i++) {
 			blips [i].SetActive (false);
+		}
+	}
+
+	void OnDisable () {
+		foreach (GameObject b in blips) {
+			b.SetActive (false);
 		}
 	}
 }

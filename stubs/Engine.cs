@@ -110,7 +110,7 @@ namespace UnityEngine
             return m;
         }
 
-        static void Send(Component target, string message, params object[] args)
+        internal static void Send(Component target, string message, params object[] args)
         {
             MethodInfo m = FindMethod(target.GetType(), message);
             if (m == null || m.GetParameters().Length != args.Length) return;
@@ -250,10 +250,11 @@ namespace UnityEngine
         {
             Time.Advance(FrameTime);
             Input.NextFrame();
-            StepPhysics();
+            // A new object's Start comes before the physics of its first frame.
             List<Behaviour> live = Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToList();
             foreach (Behaviour b in live)
                 if (!b.started && Runs(b)) { b.started = true; Send(b, "Start"); }
+            StepPhysics();
             foreach (Behaviour b in live)
                 if (b.started && Runs(b)) Send(b, "Update");
             foreach (Invocation i in invokes.Where(i => i.time <= Time.time).ToList())

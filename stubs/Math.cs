@@ -34,7 +34,6 @@ namespace UnityEngine
             float m = d.magnitude;
             return m <= maxDelta || m == 0f ? target : current + d / m * maxDelta;
         }
-        public override string ToString() { return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
     }
 
     public struct Quaternion
@@ -98,7 +97,6 @@ namespace UnityEngine
                 float ez = (float)Math.Atan2(r10, r11) * Mathf.Rad2Deg;
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }

@@ -11,18 +11,16 @@ namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        public readonly List<string> testDevices = new List<string>();
-
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
-            public Builder AddTestDevice(string id) { request.testDevices.Add(id); return this; }
+            public Builder AddTestDevice(string id) { return this; }
             public AdRequest Build() { return request; }
         }
     }
 
     public class AdSize { public static readonly AdSize SmartBanner = new AdSize(); }
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class BannerView
     {

@@ -8,7 +8,7 @@ using Xunit;
 using static Driver;
 
 /// <summary>C1–C15: the classic flow, scenes "MainMenu" and "GamePlay".</summary>
-public class ClassicFlowTests
+public class ClassicFlowTests : Checked
 {
     [Fact]
     public void C1_SplashThenTheCurrentScreen()
@@ -28,8 +28,11 @@ public class ClassicFlowTests
         Classic.Menu();
         Run("click PlayButton");
         Assert.False(Find<Button>("PlayButton").interactable);
+        Assert.Equal("PlayButtonOn", Find<Image>("PlayButton").sprite.name);
         Assert.True(Find<AudioSource>("Canvas").isPlaying);
-        Run("wait 0.5");
+        Run("wait 0.35");
+        Assert.Equal("PlayButtonOff", Find<Image>("PlayButton").sprite.name);
+        Run("wait 0.15");
         Assert.True(Shown("ModePanel"));
         Assert.Equal("0", Text("StoryModeScoreText"));
         Run("click StoryModeButton; wait 0.5");
@@ -122,11 +125,13 @@ public class ClassicFlowTests
         AudioListener.volume = 1f;
         Variable.Sensitivity = 2f; Variable.AutoAim = true; Variable.SlowMotion = true;
         Host.Start("MainMenu");
-        Run("wait 3.1; click SettingButton; wait 0.5");
-        Assert.Equal(0.5f, Find<Slider>("VolumeSlider").value);
-        Assert.Equal("50 %", Text("VolumeValue"));
+        Run("wait 3.1");
         Assert.Equal(0.5f, AudioListener.volume);
         Assert.Equal(3.4f, Variable.Sensitivity);
+        Assert.False(Variable.AutoAim || Variable.SlowMotion);
+        Run("click SettingButton; wait 0.5");
+        Assert.Equal(0.5f, Find<Slider>("VolumeSlider").value);
+        Assert.Equal("50 %", Text("VolumeValue"));
         Assert.False(Find<Toggle>("AutoAim").isOn || Find<Toggle>("SlowMotion").isOn);
     }
 
@@ -174,10 +179,14 @@ public class ClassicFlowTests
         Assert.True(enemy.IsAlert);
         Assert.True(bullets && slowed);
         Assert.Equal(0.95f, Player.Instance.health, 3);
+        EnemyBullet hit = All<EnemyBullet>().OrderBy(b => Vector3.Distance(b.transform.position, Player.Instance.transform.position)).First();
+        Run("wait 0.4");
+        Assert.False(hit);
+        Run("click UpButton; wait 1; click UpButton; wait 1; click UpButton; wait 1; key I; wait 1");
     }
 
     [Fact]
-    public void C7_HitAlerts_DeathScoresCountsAndFreesTheLock()
+    public void C7_HitAlerts_DeathScoresAndCounts()
     {
         Classic.Game(1);
         Enemy[] enemies = Classic.Enemies();
@@ -190,12 +199,6 @@ public class ClassicFlowTests
         Assert.True(Shown("Ragdoll(Clone)"));
         enemies[1].Die(true, false);
         Assert.Equal(15, Variable.StoryModeScore);
-
-        Run("click FireButton; wait 0.1; click FireButton; wait 0.1");
-        Assert.Equal(PlayerMode.FirstPersonController, Player.Instance.mode);
-        Classic.Enemies()[0].Die(true, false);
-        Assert.Equal(PlayerMode.ThirdPersonController, Player.Instance.mode);
-        Assert.False(Player.Instance.CanFire);
     }
 
     [Fact]
@@ -225,6 +228,17 @@ public class ClassicFlowTests
         Assert.False(nearest.gameObject.activeSelf);
         Assert.Equal("1", Text("KilledText"));
         Assert.True(Shown("TPSCamera") && Shown("Joystick"));
+        Assert.False(Player.Instance.CanFire);
+    }
+
+    [Fact]
+    public void C8_AutoAimKeepsTheLockedViewOnTheEnemy()
+    {
+        Classic.Game(1);
+        Enemy nearest = Classic.Enemies()[0];
+        Run("click FireButton; wait 0.1; click FireButton; wait 0.05; axis Horizontal 1; wait 0.15; axis Horizontal 0");
+        Transform view = GameObject.Find("FPSCamera").transform;
+        Assert.InRange(Vector3.Angle(view.forward, nearest.transform.position - view.position), 0f, 1f);
     }
 
     [Fact]
@@ -241,7 +255,7 @@ public class ClassicFlowTests
     }
 
     [Fact]
-    public void C8_ZoomFirstPersonFireSpendsAmmoAndReloads_NextGunAndBack()
+    public void C8_ZoomFirstPersonFireSpendsAmmoAndReloads_NextGunHeldFireAndBack_Autofire()
     {
         Classic.Game(1);
         Run("click ZoomButton; wait 0.1");
@@ -256,9 +270,25 @@ public class ClassicFlowTests
         Assert.True(Player.Instance.GetCurrentGun().GetComponent<Animation>().IsPlaying("Reload"));
         Run("click NextGunButton; wait 0.2");
         Assert.Equal("Rifle", Text("GunNameText"));
+
+        Enemy target = Classic.Enemies()[0];
+        Player.Instance.firstPersonCamera.transform.LookAt(target.transform);
+        Run("press FireButton; wait 0.4");
+        Assert.Equal("30", Text("GunAmmoText"));
+        Run("wait 1.6; release FireButton; wait 0.1");
+        Assert.False(target.gameObject.activeSelf);
+        int ammo = Player.Instance.GetCurrentGun().ammo;
+        Assert.InRange(ammo, 26, 28);
+        Run("wait 1");
+        Assert.Equal(ammo.ToString(), Text("GunAmmoText"));
+
         Run("click ZoomButton; wait 0.1");
         Assert.Equal(PlayerMode.ThirdPersonController, Player.Instance.mode);
         Assert.True(Shown("TPSCamera") && Shown("AutofireButton"));
+        Run("press AutofireButton");
+        Assert.True(Player.Instance.CanFire);
+        Run("release AutofireButton");
+        Assert.False(Player.Instance.CanFire);
     }
 
     [Fact]
@@ -282,20 +312,19 @@ public class ClassicFlowTests
     public void C8_C12_AWaveEndsOnlyWithTheLastEnemy_ThenTheNextRoundStarts()
     {
         Classic.Game(0);
-        AdsIntegration.Instance.ShowInterstitial();
         Enemy[] enemies = Classic.Enemies();
         foreach (Enemy enemy in enemies.Skip(1)) enemy.Die(true, false);
         Assert.False(Shown("WaveCompletedMessage"));
         enemies[0].Die(true, false);
         Assert.True(Shown("WaveCompletedMessage"));
-        Run("wait 2");
+        Assert.Contains("Interstitial classic-interstitial-unit shown", Log("wait 2"));
         Assert.Equal(2, Variable.Loop);
         Assert.Equal(16, Classic.Enemies().Length);
         Assert.True(Shown("HudPanel"));
     }
 
     [Fact]
-    public void C9_HudShowsKillsGunAndAmmo_AnalyticsEveryFiveSeconds_CompletedRegionUnlocks()
+    public void C9_C10_HudShowsKillsGunAndAmmo_AnalyticsEveryFiveSeconds_CompletedRegionUnlocks_NextShowsComingSoon()
     {
         Classic.Game(4);
         Assert.Equal(new[] { "0", "Sniper", "5" }, new[] { Text("KilledText"), Text("GunNameText"), Text("GunAmmoText") });
@@ -309,6 +338,10 @@ public class ClassicFlowTests
         Assert.False(Player.Instance.GetComponent<RadarSystem>().enabled);
         Run("wait 1");
         Assert.Equal(320, PlayerPrefs.GetInt("StoryModeScore"));
+        Run("click NextButton; wait 0.5");
+        Assert.True(Shown("CommingSoonPanel"));
+        Run("click MenuButton; wait 8");
+        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
@@ -338,7 +371,7 @@ public class ClassicFlowTests
     }
 
     [Fact]
-    public void C10_MenuFromPauseRetryMenuAndNext()
+    public void C10_MenuFromPauseRetryAndMenu()
     {
         Classic.Game(1);
         Run("click PauseButton; wait 1; click MenuFromPauseButton; wait 8");
@@ -353,23 +386,17 @@ public class ClassicFlowTests
         Player.Instance.DecreaseHealth(1f);
         Run("wait 2; click MenuButton; wait 8");
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
-
-        Classic.Game(4);
-        foreach (Enemy enemy in Classic.Enemies()) enemy.Die(true, false);
-        Run("wait 2; click NextButton; wait 0.5");
-        Assert.True(Shown("CommingSoonPanel"));
-        Run("click MenuButton; wait 8");
-        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
-    public void C11_DetectorAlertsAnEnemyThatComesIntoIt()
+    public void C11_DetectorAlertsAnEnemyBeforeItsOwnSevenUnits()
     {
         Classic.Game(1);
         Enemy enemy = Classic.Enemies()[0];
-        enemy.transform.position = Player.Instance.transform.position + new Vector3(0, 0, 5);
-        Run("wait 0.05");
+        Run("click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1");
+        for (int frame = 0; frame < 600 && !enemy.IsAlert; frame++) Engine.Step();
         Assert.True(enemy.IsAlert);
+        Assert.True(Vector3.Distance(enemy.transform.position, Player.Instance.transform.position) > 7f);
         Assert.Contains(enemy.gameObject, Find<Detector>("Detector").nearbyEnemies);
     }
 

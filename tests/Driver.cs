@@ -4,11 +4,19 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>Fails a test in which a script threw.</summary>
+public abstract class Checked : System.IDisposable
+{
+    protected Checked() { Engine.exceptions.Clear(); }
+    public void Dispose() { Assert.Empty(Engine.exceptions); }
+}
+
 /// <summary>Drives the example host as a user does, and reads what the player would see.</summary>
 public static class Driver
 {
     public static void Start(string scene)
     {
+        Assert.Empty(Engine.exceptions);
         PlayerPrefs.DeleteAll();
         Variable.Reset();
         Variable.StoryMode = true; Variable.SlowMotion = true; Variable.AutoAim = true; Variable.Sensitivity = 2f;

@@ -7,7 +7,7 @@ using Xunit;
 using static Driver;
 
 /// <summary>N1–N8: the newer flow, scenes 0 "Splash", 1 "Menu" and 2 "Game".</summary>
-public class NewerFlowTests
+public class NewerFlowTests : Checked
 {
     [Fact]
     public void N1_SplashRequestsAdsThenOpensTheMenuAfterFourSeconds()
@@ -89,12 +89,6 @@ public class NewerFlowTests
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Run("wait 3");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
-
-        Start("0");
-        PlayerPrefs.SetInt("EndlessModeUnlocked", 1);
-        Run("wait 4.1; click PlayButton; click EndlessButton; wait 9");
-        Assert.Equal(1, PlayerPrefs.GetInt("SelectedMode"));
-        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
@@ -109,6 +103,7 @@ public class NewerFlowTests
         Start("0");
         PlayerPrefs.SetInt("EndlessModeUnlocked", 1);
         Run("wait 4.1; click PlayButton; click EndlessButton; wait 9");
+        Assert.Equal(1, PlayerPrefs.GetInt("SelectedMode"));
         EnemyAI[] wave = Enemies();
         Assert.Equal(3, wave.Length);
         foreach (EnemyAI enemy in wave) enemy.healthdamage(5);
@@ -224,6 +219,18 @@ public class NewerFlowTests
     }
 
     [Fact]
+    public void N7_RadarShowsABlipPerEnemyInRange_NoneWhilePaused()
+    {
+        StartLevel(1);
+        Find<RadarSystem>("Player").range = 20f;
+        Run("wait 0.1");
+        Transform[] blips = GameObject.Find("Radar").transform.Cast<Transform>().ToArray();
+        Assert.Single(blips, b => b.gameObject.activeSelf);
+        Run("click PauseButton");
+        Assert.DoesNotContain(blips, b => b.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void N7_PauseResumeRestartHomeNext()
     {
         StartLevel(2);
@@ -256,11 +263,11 @@ public class NewerFlowTests
     {
         StartLevel(1);
         Soldier soldier = Find<Soldier>("Player");
-        soldier.healthdamage(4f);
+        for (int frame = 0; frame < 600 && soldier.health == 10f; frame++) Engine.Step();
+        Assert.Equal(0.8f, Find<Image>("HealthBar").fillAmount, 3);
         HealthPackets pack = All<HealthPackets>().Single();
-        GameObject.Find("Player").transform.position = pack.transform.position;
-        Run("wait 0.1");
-        Assert.Equal(10f, soldier.health);
+        Vector3 p = pack.transform.position;
+        Run(System.FormattableString.Invariant($"move Player {p.x} {p.y} {p.z}; wait 0.1"));
         Assert.Equal(1f, Find<Image>("HealthBar").fillAmount);
         Assert.False(pack.gameObject.activeSelf);
     }

@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>L1–L6: the public calls with no screen, through the game's own code.</summary>
-public class PublicCallsTests
+public class PublicCallsTests : Checked
 {
     public PublicCallsTests()
     {
