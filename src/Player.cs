@@ -208,7 +208,7 @@ public class Player : MonoBehaviour {
 	}
 
 	public void OnPointerUp() {
-		GetCurrentGun ().OnPointerUp ();
+		(heldGun ? heldGun : GetCurrentGun ()).OnPointerUp ();
 		heldGun = null;
 	}
 
