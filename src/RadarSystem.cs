@@ -29,14 +29,16 @@ public class RadarSystem : MonoBehaviour {
 			blips [count].transform.localPosition = new Vector3 (offset.x, offset.z, 0) * scale;
 			count++;
 		}
-		for (int i = count; i < blips.Count; i++) {
-			blips [i].SetActive (false);
-		}
+		HideBlips (count);
 	}
 
 	void OnDisable () {
-		foreach (GameObject b in blips) {
-			b.SetActive (false);
+		HideBlips (0);
+	}
+
+	void HideBlips (int from) {
+		for (int i = from; i < blips.Count; i++) {
+			blips [i].SetActive (false);
 		}
 	}
 }
