@@ -20,16 +20,14 @@ public class Barricade : MonoBehaviour {
 
 	public void SetActive(int numEnemies)
 	{
-        // Stores the requested count before clamping, so asking for more enemies than exist leaves
-        // actives too high and this group never reaches its last enemy.
-        actives = numEnemies;
-
         DeactivateAll();
 
         if (numEnemies > enemies.Length)
         {
             numEnemies = enemies.Length;
         }
+
+        actives = numEnemies;
 
         for (int i = 0; i < numEnemies; i++)
         {

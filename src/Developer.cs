@@ -41,6 +41,8 @@ public class Developer : MonoBehaviour {
             PlayerPrefs.Save();
 			PlayerPrefs.SetInt("City4Unlocked", 1);
             PlayerPrefs.Save();            
+			PlayerPrefs.SetInt("City5Unlocked", 1);
+            PlayerPrefs.Save();
 			print("All levels unlocked!");
         }
 

@@ -67,6 +67,7 @@ public class Enemy : MonoBehaviour {
         nearest = false;
         calculation = false;
         GetComponent<UnityEngine.NavMeshAgent>().speed = 0.8f;
+        GetComponent<UnityEngine.NavMeshAgent>().Resume();
     }
 
 	public void Lock()

@@ -48,9 +48,9 @@ public class EnemyBullet : MonoBehaviour {
 				
 				if (calculation)
 				{
-					// Only after entering 5 units and moving back past 4 units is the bullet
+					// Only after entering 5 units and moving back out past them is the bullet
 					// treated as a miss; played keeps this from running twice.
-					if (distance > 4f && !played)
+					if (distance > 5f && !played)
 					{
 						played = true;
 						Variable.SlowGame(1f);

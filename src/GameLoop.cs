@@ -17,6 +17,7 @@ public class GameLoop : MonoBehaviour {
     public void NextLoop()
     {
         Variable.Loop++;
+        int count = Variable.Loop;
 
         if (!Variable.StoryMode)
         {
@@ -28,7 +29,7 @@ public class GameLoop : MonoBehaviour {
 
                 difficulty = value;
 
-                Variable.Loop = Random.Range(1, 5);
+                count = Random.Range(1, 5);
             }
 
             if (barricades.Length > 0)
@@ -41,7 +42,7 @@ public class GameLoop : MonoBehaviour {
                     bc.SetAttributes(difficulty);
 
                     // Set number of active enemies based on loop and difficulty
-                    bc.SetActive(Variable.Loop);
+                    bc.SetActive(count);
                 }
             }
         }

@@ -156,7 +156,9 @@ public class ClassicFlowTests : Checked
         loop.NextLoop();
         Assert.Equal(3, enemy.maxHit);
         Assert.Equal(1.0f, enemy.fireRate, 3);
-        Assert.InRange(Variable.Loop, 1, 4);
+        loop.NextLoop();
+        Assert.Equal(5, enemy.maxHit);
+        Assert.All(loop.barricades, b => Assert.InRange(b.enemies.Count(e => e.activeSelf), 1, 4));
     }
 
     [Fact]
@@ -169,15 +171,16 @@ public class ClassicFlowTests : Checked
         Assert.NotEqual(start.z, enemy.transform.position.z);
         Assert.False(enemy.IsAlert);
         Run("click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1");
-        bool bullets = false, slowed = false;
+        bool bullets = false, slowed = false, restored = false;
         for (int frame = 0; frame < 1200 && Player.Instance.health == 1f; frame++)
         {
             Engine.Step();
             bullets |= All<EnemyBullet>().Length > 0;
+            restored |= slowed && Time.timeScale == 1f;
             slowed |= Time.timeScale < 1f;
         }
         Assert.True(enemy.IsAlert);
-        Assert.True(bullets && slowed);
+        Assert.True(bullets && slowed && !restored);
         Assert.Equal(0.95f, Player.Instance.health, 3);
         EnemyBullet hit = All<EnemyBullet>().OrderBy(b => Vector3.Distance(b.transform.position, Player.Instance.transform.position)).First();
         Run("wait 0.4");
@@ -309,18 +312,25 @@ public class ClassicFlowTests : Checked
     }
 
     [Fact]
-    public void C8_C12_AWaveEndsOnlyWithTheLastEnemy_ThenTheNextRoundStarts()
+    public void C8_C12_AWaveEndsOnlyWithTheLastEnemy_ThenTheNextRoundStartsWithPatrols()
     {
         Classic.Game(0);
         Enemy[] enemies = Classic.Enemies();
-        foreach (Enemy enemy in enemies.Skip(1)) enemy.Die(true, false);
-        Assert.False(Shown("WaveCompletedMessage"));
+        Run("click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 0.1; click UpButton; wait 8");
+        Assert.True(enemies[0].IsAlert);
         enemies[0].Die(true, false);
+        Run("click DownButton; wait 0.1; click DownButton; wait 0.1; click DownButton; wait 0.1; click DownButton; wait 0.1; click DownButton; wait 8");
+        foreach (Enemy enemy in enemies.Skip(2)) enemy.Die(true, false);
+        Assert.False(Shown("WaveCompletedMessage"));
+        enemies[1].Die(true, false);
         Assert.True(Shown("WaveCompletedMessage"));
         Assert.Contains("Interstitial classic-interstitial-unit shown", Log("wait 2"));
         Assert.Equal(2, Variable.Loop);
         Assert.Equal(16, Classic.Enemies().Length);
         Assert.True(Shown("HudPanel"));
+        Vector3 at = enemies[0].transform.position;
+        Run("wait 1");
+        Assert.NotEqual(at, enemies[0].transform.position);
     }
 
     [Fact]
@@ -418,12 +428,14 @@ public class ClassicFlowTests : Checked
     }
 
     [Fact]
-    public void C14_ThirdPersonCameraFollows_JoystickTurnsTheFirstPersonView()
+    public void C14_ThirdPersonCameraFollows_JoystickTurnsItAndTheFirstPersonView()
     {
         Classic.Game(1);
         Run("click UpButton; wait 3");
         Transform camera = GameObject.Find("TPSCamera").transform;
         Assert.Equal(Player.Instance.transform.position.z - 6f, camera.position.z, 1);
+        Run("axis Horizontal 1; wait 3; axis Horizontal 0");
+        Assert.InRange(camera.position.x, -1f, -0.3f);
         Run("click ZoomButton; wait 0.1; axis Horizontal 1; wait 0.5; axis Horizontal 0");
         Assert.InRange(GameObject.Find("FPSCamera").transform.eulerAngles.y, 20f, 40f);
     }

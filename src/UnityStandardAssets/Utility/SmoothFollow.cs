@@ -26,8 +26,7 @@ namespace UnityStandardAssets.Utility
         // Use this for initialization
         void Start()
         {
-            // _rotation gathers horizontal input, but the placement below reads the camera's own
-            // yaw, so that input does not change the view angle.
+            // _rotation gathers horizontal input, which turns the camera around the target.
             _rotation = target.eulerAngles;
         }
 
@@ -42,15 +41,15 @@ namespace UnityStandardAssets.Utility
             
             var wantedHeight = target.position.y + height;
 
-            var currentRotationAngle = transform.eulerAngles.y;
+            var currentRotationAngle = _rotation.y;
             var currentHeight = transform.position.y;
 
             // Damp the height
             currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);           
 
             var currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
-            // Placement uses the camera's yaw, so the camera holds distance behind the target
-            // along its own facing.
+            // Placement uses the gathered yaw, so the camera holds distance behind the target
+            // along that facing.
             transform.position = target.position;
             transform.position -= currentRotation * Vector3.forward * distance;
             transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
