@@ -31,7 +31,7 @@ public class Barricade : MonoBehaviour {
 
         for (int i = 0; i < numEnemies; i++)
         {
-            GameObject pos = (GameObject)enemies[i];
+            GameObject pos = enemies[i];
             pos.SetActive(true);
         }
 	}
@@ -56,7 +56,7 @@ public class Barricade : MonoBehaviour {
     {
         for (int n = 0; n < enemies.Length; n++)
         {
-            GameObject enemy = (GameObject)enemies[n];
+            GameObject enemy = enemies[n];
             enemy.GetComponent<Enemy>().Reset();
 
             // maxHit only grows while below 4, so it can overshoot, e.g. 3 + difficulty 2 gives 5;

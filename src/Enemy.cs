@@ -243,7 +243,7 @@ public class Enemy : MonoBehaviour {
             Player.Instance.DestroyUnwantedBullets();
 
             if (showRagdoll)
-				Destroy((GameObject) Instantiate(Ragdoll, transform.position, transform.rotation), 2f);
+				Destroy(Instantiate(Ragdoll, transform.position, transform.rotation), 2f);
 
 			GetComponent<Animation>()["Walk"].speed = 1f;
 

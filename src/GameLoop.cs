@@ -36,7 +36,7 @@ public class GameLoop : MonoBehaviour {
             {
                 for (int b = 0; b < barricades.Length; b++)
                 {
-                    Barricade bc = (Barricade)barricades[b];
+                    Barricade bc = barricades[b];
 
                     // Set enemies attribute based on difficulty
                     bc.SetAttributes(difficulty);
@@ -55,7 +55,7 @@ public class GameLoop : MonoBehaviour {
                     // Story mode assumes at least 8 barricades; a shorter array throws here.
                     for (int b = 0; b < 8; b++)
                     {
-                        Barricade bc = (Barricade)barricades[b];
+                        Barricade bc = barricades[b];
 
                         // Set enemies attribute based on difficulty
                         bc.SetAttributes(difficulty);
@@ -77,7 +77,7 @@ public class GameLoop : MonoBehaviour {
         {
             for (int i = 0; i < barricades.Length; i++)
             {
-                Barricade bc = (Barricade)barricades[i];
+                Barricade bc = barricades[i];
 
                 if (bc.IsLastEnemy())
                 {
