@@ -170,8 +170,7 @@ public class AdsManager: MonoBehaviour{
 	//  REQUEST ADS
 	//==================================================================================================
 	AdRequest createAdRequest() {
-		string android_Id=string.Empty;
-		android_Id=GetAndroidAdMobID();
+		string android_Id=GetAndroidAdMobID();
 		return new AdRequest.Builder()
 				.AddTestDevice("SIMULATOR")
 				.AddTestDevice(test_mode?android_Id:string.Empty)

@@ -31,8 +31,7 @@ public class Barricade : MonoBehaviour {
 
         for (int i = 0; i < numEnemies; i++)
         {
-            GameObject pos = enemies[i];
-            pos.SetActive(true);
+            enemies[i].SetActive(true);
         }
 	}
 	

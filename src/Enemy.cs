@@ -196,9 +196,7 @@ public class Enemy : MonoBehaviour {
 
                     if (calculation)
                     {
-                        float distance2 = Vector3.Distance(transform.position, Target.transform.position);
-
-                        if (distance2 > 10f)
+                        if (distance > 10f)
                         {
                             Player.Instance.InvokeTimeScaleReset();
                             firing = false;

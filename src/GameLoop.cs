@@ -25,9 +25,7 @@ public class GameLoop : MonoBehaviour {
             // from 1 to 4 (Random.Range upper bound excluded); e.g. Loop 5 gives difficulty 1.
             if (Variable.Loop > 4)
             {
-                int value = Variable.Loop - 4;
-
-                difficulty = value;
+                difficulty = Variable.Loop - 4;
 
                 count = Random.Range(1, 5);
             }

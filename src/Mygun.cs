@@ -60,7 +60,7 @@ public class Mygun : MonoBehaviour {
 			_audiosource.PlayOneShot (firesound);
 			RaycastHit hit;
 			if (firingposition) {
-				GameObject clone = Instantiate (muzzle, firingposition.position, firingposition.rotation) as GameObject;
+				Instantiate (muzzle, firingposition.position, firingposition.rotation);
 			}
 			// The ray goes from the camera centre, not from the muzzle, up to 100 units, and hits
 			// only colliders in castlayer.
