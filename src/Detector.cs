@@ -13,11 +13,11 @@ public class Detector : MonoBehaviour {
 	/// and added to the list once, because alerted enemies are skipped.
 	/// </summary>
 	void OnTriggerStay(Collider surface){
-		GameObject something = surface.transform.root.gameObject;
-		if (something.tag == "Enemy" && !something.GetComponent<Enemy>().IsAlert) {
-			something.GetComponent<Enemy>().Alert();
-			something.GetComponent<Enemy>().StopFiring();
-			nearbyEnemies.Add (something);
+		GameObject root = surface.transform.root.gameObject;
+		if (root.tag == "Enemy" && !root.GetComponent<Enemy>().IsAlert) {
+			root.GetComponent<Enemy>().Alert();
+			root.GetComponent<Enemy>().StopFiring();
+			nearbyEnemies.Add (root);
 		}
 	}
 }

@@ -127,9 +127,9 @@ public class Enemy : MonoBehaviour {
                     GetComponent<UnityEngine.NavMeshAgent>().Stop();
                 }
 
-				float distance1 = Vector3.Distance(transform.position, positions[index].transform.position);
+				float waypointDistance = Vector3.Distance(transform.position, positions[index].transform.position);
 
-				if (distance1 < 1f)
+				if (waypointDistance < 1f)
 				{
 					// Wraps to 0 so the waypoints form a closed loop, e.g. with 3 points the order
 					// is 0,1,2,0.

@@ -105,8 +105,8 @@ public class Mygun : MonoBehaviour {
 	public void bulleteffect(Transform target){
 		Transform pos = transform.GetComponentInChildren<FiringPosition>().transform;
 		GameGUI.instance.hideallcanvas ();
-		GameObject gun = Instantiate (bullet, pos.position, pos.rotation) as GameObject;
-		HeadBullet head = gun.transform.GetComponent<HeadBullet> ();
+		GameObject clone = Instantiate (bullet, pos.position, pos.rotation) as GameObject;
+		HeadBullet head = clone.transform.GetComponent<HeadBullet> ();
 		head.target = target;
 		HeadBullet.isbulleteffect = true;
 	}
