@@ -52,18 +52,15 @@ public class GamePlay : MonoBehaviour {
             {
                 if (GoogleAnalyticsV3.instance)
                 {
-                    if (GoogleAnalyticsV3.instance)
-                    {
-                        string mode = PlayerPrefs.GetString("CurrentMode");                        
+                    string mode = PlayerPrefs.GetString("CurrentMode");                        
 
-                        if(mode == "Story")
-                        {
-                            GoogleAnalyticsV3.instance.LogEvent("Story Mode", "Region " + Variable.Loop + " | Baricade " + PlayerPrefs.GetInt("BarricadesCrossed") + " | Killed " + PlayerPrefs.GetInt("EnemiesKilled") + " | Death " + (PlayerPrefs.GetInt("Dead") == 0 ? "No" : "Yes"), " ", 1);
-                        }
-                        else if (mode == "Endless")
-                        {
-                            GoogleAnalyticsV3.instance.LogEvent("Endless Mode", "Baricade " + PlayerPrefs.GetInt("BarricadesCrossed") + " | Killed " + PlayerPrefs.GetInt("EnemiesKilled") + " | Death " + (PlayerPrefs.GetInt("Dead") == 0 ? "No" : "Yes"), " ", 1);
-                        }
+                    if(mode == "Story")
+                    {
+                        GoogleAnalyticsV3.instance.LogEvent("Story Mode", "Region " + Variable.Loop + " | Baricade " + PlayerPrefs.GetInt("BarricadesCrossed") + " | Killed " + PlayerPrefs.GetInt("EnemiesKilled") + " | Death " + (PlayerPrefs.GetInt("Dead") == 0 ? "No" : "Yes"), " ", 1);
+                    }
+                    else if (mode == "Endless")
+                    {
+                        GoogleAnalyticsV3.instance.LogEvent("Endless Mode", "Baricade " + PlayerPrefs.GetInt("BarricadesCrossed") + " | Killed " + PlayerPrefs.GetInt("EnemiesKilled") + " | Death " + (PlayerPrefs.GetInt("Dead") == 0 ? "No" : "Yes"), " ", 1);
                     }
                 }
 
